@@ -60,5 +60,21 @@ namespace HTTPAnalyzerStd
         public virtual extern void AttachNewProcess([In, MarshalAs(UnmanagedType.BStr)] string ProcessName);
         [DispId(202), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Clear();
+        /// <summary>
+        /// The DispId must equal the one in IHTTPAnalyzer.
+        /// </summary>
+        [DispId(101)]
+        public virtual extern ILog Log { [return: MarshalAs(UnmanagedType.Interface)] [MethodImpl(MethodImplOptions.InternalCall), DispId(101)] get; }
+        /// <summary>
+        /// The runtime hands these to ILogEvents_EventProvider, as ILogEvents_Event names it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void add_OnNewEntry(ILogEvents_OnNewEntryEventHandler handler);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void remove_OnNewEntry(ILogEvents_OnNewEntryEventHandler handler);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void add_OnUpdateEntry(ILogEvents_OnUpdateEntryEventHandler handler);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void remove_OnUpdateEntry(ILogEvents_OnUpdateEntryEventHandler handler);
     }
 }

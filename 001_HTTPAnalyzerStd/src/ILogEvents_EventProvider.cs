@@ -185,6 +185,33 @@ namespace HTTPAnalyzerStd
             this.m_ConnectionPointContainer = (IConnectionPointContainer) aContainer;
         }
 
+        /// <summary>
+        /// Unadvises every sink still advised and releases the connection point. It runs on the
+        /// way out, so a failure here is swallowed.
+        /// </summary>
+        public void Finalize()
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (this.m_ConnectionPoint != null)
+                {
+                    foreach (ILogEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                    {
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
         public void Dispose()
         {
             this.Finalize();
