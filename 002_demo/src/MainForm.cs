@@ -129,6 +129,14 @@ namespace demo
 			Application.Run(new MainForm());
 		}
 
+		private void runDemoButton_Click(object sender, System.EventArgs e)
+		{
+			IEHTTPAnalyzer.HTTPAnalyzerAddOnClass httpAnalyzer = new IEHTTPAnalyzer.HTTPAnalyzerAddOnClass();
+			httpAnalyzer.add_OnNewEntry(new HTTPAnalyzerStd.ILogEvents_OnNewEntryEventHandler(handleOnNewEntryEvent));
+			httpAnalyzer.add_OnUpdateEntry(new HTTPAnalyzerStd.ILogEvents_OnUpdateEntryEventHandler(handleOnUpdateEntryEvent));
+			MakeAndLogHTTPTraffic(httpAnalyzer);
+		}
+
 		private void AddNewLine(string line)
 		{
 			infoTextBox.AppendText("\r\n" + line);
@@ -206,7 +214,7 @@ namespace demo
 			}
 
 			//send HTTP traffic
-			httpAnalyzer.NavigateAndWait("http://www.analyzer-vendor.example", -1);
+			httpAnalyzer.NavigateAndWait(urlTextBox.Text, -1);
 
 			//stop listen/record HTTP traffic
 			httpAnalyzer.Pause();
