@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
+using System.Threading;
 using HTTPAnalyzer;
 using HTTPAnalyzerStd;
 using Xunit;
@@ -107,6 +108,19 @@ namespace HTTPAnalyzer.Tests
             provider.add_OnUpdateEntry(e => { });
 
             provider.Dispose();
+            Assert.Empty(server.Sinks);
+        }
+
+        [Fact]
+        public void AProviderCollectedWithoutDisposeUnadvisesItsSinks()
+        {
+            var thread = new Thread(() => new ILogEvents_EventProvider(server).add_OnUpdateEntry(e => { }));
+            thread.Start();
+            thread.Join();
+            Assert.Single(server.Sinks);
+
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.Empty(server.Sinks);
         }
     }

@@ -185,11 +185,16 @@ namespace HTTPAnalyzerStd
             this.m_ConnectionPointContainer = (IConnectionPointContainer) aContainer;
         }
 
+        ~ILogEvents_EventProvider()
+        {
+            this.UnadviseAndRelease();
+        }
+
         /// <summary>
         /// Unadvises every sink still advised and releases the connection point. It runs on the
-        /// way out, so a failure here is swallowed.
+        /// way out, from the finalizer or Dispose, so a failure here is swallowed.
         /// </summary>
-        public void Finalize()
+        private void UnadviseAndRelease()
         {
             Monitor.Enter(this);
             try
@@ -214,7 +219,7 @@ namespace HTTPAnalyzerStd
 
         public void Dispose()
         {
-            this.Finalize();
+            this.UnadviseAndRelease();
             GC.SuppressFinalize(this);
         }
     }
