@@ -19,11 +19,9 @@ namespace HTTPAnalyzerStd
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ppCP = null;
             // This is the interface ID of the event interface that is looked up on the container.
-            Guid riid = new Guid(new byte[] { 0x52, 0x7f, 7, 0xb2, 0x22, 0x4e, 0x6e, 0x4a, 0x90, 0x55, 0x1b, 230, 0xde, 0x83, 6, 0x61 });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            Guid riid = typeof(ILogEvents).GUID;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
             // A fresh list is made each time, so the list always matches the current connection
             // point.
             this.m_aEventSinkHelpers = new ArrayList();
