@@ -24,20 +24,20 @@ namespace HTTPAnalyzerStd
         public virtual extern void SaveLog([MarshalAs(UnmanagedType.BStr), In] string FileName, [In] LogType LogType);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(213)]
         public virtual extern void SetFilter([MarshalAs(UnmanagedType.BStr), In] string FilterFile);
-        [DispId(0xce), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(206), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void ClearFilter();
         /// <summary>
         /// The bool result comes back from the COM method unchanged.
         /// </summary>
-        [DispId(0xd1), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(209), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern bool DeleteUrlCache([In, MarshalAs(UnmanagedType.BStr)] string URL);
-        [DispId(0xd6), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(214), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void DeleteSessionCookies();
         /// <summary>
         /// The ushort result is passed back from COM as is. Its meaning is defined by the
         /// component.
         /// </summary>
-        [DispId(0xd7), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(215), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern ushort DeletePersistentCookie([MarshalAs(UnmanagedType.BStr), In] string URL);
         [DispId(201), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Stop();
@@ -45,18 +45,18 @@ namespace HTTPAnalyzerStd
         public virtual extern void Pause();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(204)]
         public virtual extern void Resume();
-        [DispId(0x12f), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(303), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AttachProcessByName([In, MarshalAs(UnmanagedType.BStr)] string ProcessName);
         /// <summary>
         /// The process ID is passed as a plain 32-bit integer.
         /// </summary>
-        [DispId(0x130), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(304), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AttachProcessByID([In] int ProcessID);
-        [DispId(0x131), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(305), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AttachCurrentSession();
-        [DispId(0x132), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(306), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AttachAllSessions();
-        [DispId(0x133), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(307), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AttachNewProcess([In, MarshalAs(UnmanagedType.BStr)] string ProcessName);
         [DispId(202), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Clear();

@@ -30,30 +30,30 @@ namespace HTTPAnalyzerStd
         void SaveLog([MarshalAs(UnmanagedType.BStr), In] string FileName, [In] LogType LogType);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(213)]
         void SetFilter([MarshalAs(UnmanagedType.BStr), In] string FilterFile);
-        [DispId(0xce), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(206), MethodImpl(MethodImplOptions.InternalCall)]
         void ClearFilter();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0xd1)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(209)]
         bool DeleteUrlCache([MarshalAs(UnmanagedType.BStr), In] string URL);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0xd6)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(214)]
         void DeleteSessionCookies();
         /// <summary>
         /// This returns the component's 16-bit result without translating it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0xd7)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(215)]
         ushort DeletePersistentCookie([MarshalAs(UnmanagedType.BStr), In] string URL);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(203)]
         void Pause();
         [DispId(204), MethodImpl(MethodImplOptions.InternalCall)]
         void Resume();
-        [DispId(0x12f), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(303), MethodImpl(MethodImplOptions.InternalCall)]
         void AttachProcessByName([In, MarshalAs(UnmanagedType.BStr)] string ProcessName);
-        [DispId(0x130), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(304), MethodImpl(MethodImplOptions.InternalCall)]
         void AttachProcessByID([In] int ProcessID);
-        [DispId(0x131), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(305), MethodImpl(MethodImplOptions.InternalCall)]
         void AttachCurrentSession();
-        [DispId(0x132), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(306), MethodImpl(MethodImplOptions.InternalCall)]
         void AttachAllSessions();
-        [DispId(0x133), MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(307), MethodImpl(MethodImplOptions.InternalCall)]
         void AttachNewProcess([MarshalAs(UnmanagedType.BStr), In] string ProcessName);
     }
 }
