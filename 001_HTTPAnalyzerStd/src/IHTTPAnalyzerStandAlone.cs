@@ -1,7 +1,6 @@
 namespace HTTPAnalyzerStd
 {
     using HTTPAnalyzer;
-    using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
