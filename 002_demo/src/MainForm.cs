@@ -172,7 +172,7 @@ namespace demo
 			return maxTime - minTime;
 		}
 
-		private double GetNumberOfErrors(HTTPAnalyzer.ILog log)
+		private int GetNumberOfErrors(HTTPAnalyzer.ILog log)
 		{
 			int numError = 0;
 			foreach (HTTPAnalyzer.ILogEntry entry in log)
