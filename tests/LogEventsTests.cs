@@ -114,11 +114,13 @@ namespace HTTPAnalyzer.Tests
         [Fact]
         public void AProviderCollectedWithoutDisposeUnadvisesItsSinks()
         {
-            var thread = new Thread(() => new ILogEvents_EventProvider(server).add_OnUpdateEntry(e => { }));
+            var held = new ILogEvents_EventProvider[1];
+            var thread = new Thread(() => (held[0] = new ILogEvents_EventProvider(server)).add_OnUpdateEntry(e => { }));
             thread.Start();
             thread.Join();
             Assert.Single(server.Sinks);
 
+            held[0] = null;
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Assert.Empty(server.Sinks);
